@@ -116,7 +116,7 @@ namespace Tests
         esc.esc_default_line_height(); esc.esc_line_height(30);
         esc.esc_left_black_label(); esc.esc_print_to_right_black_label(); esc.esc_print_to_label();
       });
-      Assert.Equal(Bytes(0x1B, 0x44, 8, 16, 0x09,
+      Assert.Equal(Bytes(0x1B, 0x44, 8, 16, 0, 0x09,
         0x1B, 0x24, 10, 1, 0x1B, 0x5C, 5, 0,
         0x1D, 0x4C, 20, 0, 0x1D, 0x57, 0, 2, 0x1D, 0x50, 180, 180,
         0x1B, 0x32, 0x1B, 0x33, 30,
@@ -137,10 +137,9 @@ namespace Tests
         esc.esc_print_grating_bitmap(0, 2, 0, 1, 0, new[] { 0xF0, 0x0F });
         esc.esc_define_print_download_bitmap(1, 1, new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, 49);
       });
-      // Line spacing 0, then one command per 8-dot band, each column a byte, top pixel in bit 7.
+      // Line spacing 0, then one command per 24-dot band, each column three bytes, top pixel in bit 7.
       Assert.Equal(Bytes(0x1B, 0x33, 0,
-        0x1B, 0x2A, 33, 2, 0, 0x80, 0x00, 0x0D, 0x0A,
-        0x1B, 0x2A, 33, 2, 0, 0x00, 0x80, 0x0D, 0x0A,
+        0x1B, 0x2A, 33, 2, 0, 0x80, 0x00, 0x00, 0x00, 0x80, 0x00, 0x0D, 0x0A,
         0x1D, 0x76, 0x30, 0, 2, 0, 1, 0, 0xF0, 0x0F,
         0x1D, 0x2A, 1, 1, 1, 2, 3, 4, 5, 6, 7, 8, 0x1D, 0x2F, 1), printed);
     }
@@ -191,7 +190,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L7_FileAccessWritesFromTheFilesStart()
+    public void L7_FileAccessStartsEachCaptureAnew()
     {
       string path = Path.GetTempFileName();
       File.WriteAllBytes(path, Bytes(0x58, 0x59, 0x5A, 0x57));
@@ -201,7 +200,7 @@ namespace Tests
       Assert.True(file.WriteData(Bytes(0x1B, 0x40, 0x0A), 2, 100));
       Assert.True(file.CloseDevice());
       Assert.False(file.IsDeviceOpened());
-      Assert.Equal(Bytes(0x1B, 0x40, 0x5A, 0x57), File.ReadAllBytes(path));
+      Assert.Equal(Bytes(0x1B, 0x40), File.ReadAllBytes(path));
 
       file.SetDevice(new FileSetting(Path.Combine(path, "missing", "file")));
       Assert.False(file.OpenDevice());
@@ -270,7 +269,7 @@ namespace Tests
     public void MoreThan32TabPositionsAreCutTo32()
     {
       byte[] printed = Printed(esc => Assert.True(esc.esc_horizontal_tab_position(Enumerable.Range(1, 40).ToArray())));
-      Assert.Equal(Bytes(0x1B, 0x44).Concat(Enumerable.Range(1, 32).Select(i => (byte)i)), printed);
+      Assert.Equal(Bytes(0x1B, 0x44).Concat(Enumerable.Range(1, 32).Select(i => (byte)i)).Concat(Bytes(0)), printed);
     }
 
     [Fact]

@@ -147,9 +147,12 @@ namespace JXPrinterSDK
         m = 0;
       int width = bitmap.Width;
       int height = bitmap.Height;
-      // Number of 8-pixel-high bands, rounding up; for example a height of 20 gives 3 bands.
-      int n = (height - 1) / 8 + 1;
-      int arrayLen = width * n;
+      // Modes 32 and 33 print 24-dot bands, three bytes a column; modes 0 and 1 print 8-dot bands.
+      int dots = m >= 32 ? 24 : 8;
+      // Number of bands, rounding up; for example a height of 20 gives 3 bands of 8 dots.
+      int n = (height - 1) / dots + 1;
+      int bandLen = width * dots / 8;
+      int arrayLen = bandLen * n;
       byte[] picArray = new byte[arrayLen];
 
       for (int n4 = 0; n4 < height; ++n4)
@@ -159,9 +162,9 @@ namespace JXPrinterSDK
           var pixel = bitmap.GetPixel(m2, n4);
           if (colorChecker.ColorAsBlack(pixel))
           {
-            // Each byte holds one column of a band, top pixel in bit 7; for example pixel row 10
-            // sets bit 0x20 of band 1.
-            picArray[m2 + n4 / 8 * width] |= (byte)(128 >> n4 % 8);
+            // Each byte holds 8 dots of a column of a band, top pixel in bit 7; for example in an
+            // 8-dot mode pixel row 10 sets bit 0x20 of band 1.
+            picArray[n4 / dots * bandLen + m2 * dots / 8 + n4 % dots / 8] |= (byte)(128 >> n4 % 8);
           }
         }
       }
@@ -172,14 +175,13 @@ namespace JXPrinterSDK
       {
         // Width is split into low and high bytes; for example 300 is sent as 44, 1.
         byte[] bytes = BytesAppender.AppendBytes(bitmap_header, (byte)m, (byte)(width % 256), (byte)(width / 256));
-        byte[] _m = new byte[width];
-        Array.Copy(picArray, n5 * width, _m, 0, width);
+        byte[] _m = new byte[bandLen];
+        Array.Copy(picArray, n5 * bandLen, _m, 0, bandLen);
         _m = BytesAppender.AppendBytes(bytes, _m);
         // Each band ends with CR LF to move on to the next band.
         _m = BytesAppender.AppendBytes(_m, 13, 10);
-        // Write results of the bands are not checked, so true only means the spacing command
-        // succeeded.
-        esc_write_bytes(_m);
+        if (!esc_write_bytes(_m))
+          return false;
       }
       return true;
     }
@@ -203,8 +205,9 @@ namespace JXPrinterSDK
     byte[] horizontal_tab_header = new byte[] { 0x1B, 0x44 };
     public bool esc_horizontal_tab_position(int[] n)
     {
-      // At most 32 tab positions are sent; longer arrays are cut to their first 32.
-      byte[] data = new byte[32];
+      // At most 32 tab positions are sent; longer arrays are cut to their first 32. The list ends
+      // with a 0 byte, the last of data and array_data, which an empty array sends alone.
+      byte[] data = new byte[33];
       if (n.Length > 32)
       {
         int[] array = new int[32];
@@ -221,9 +224,9 @@ namespace JXPrinterSDK
         byte[] bytes = BytesAppender.AppendBytes(horizontal_tab_header, data);
         return esc_write_bytes(bytes);
       }
-      byte[] array_data = new byte[n.Length];
-      // An empty array throws here, since n[0] is read without a length check.
-      array_data[0] = (byte)n[0];
+      byte[] array_data = new byte[n.Length + 1];
+      if (n.Length > 0)
+        array_data[0] = (byte)n[0];
 
       for (int i = 1; i < n.Length; ++i)
       {

@@ -37,8 +37,10 @@ namespace JXPrinterSDK.FileAccessNs
     {
       try
       {
-        // OpenOrCreate does not truncate, so writes overwrite an existing file from its start.
-        _fileStream = new FileStream(_filePath, FileMode.OpenOrCreate);
+        // Closes any file already open so repeated opens do not leave the old one held.
+        CloseDevice();
+        // Create empties an existing file, so each capture holds only what this open writes.
+        _fileStream = new FileStream(_filePath, FileMode.Create);
       }
       catch (Exception)
       {
