@@ -91,8 +91,8 @@ namespace TestUSBConnnect
                 switch (WParam)
                 {
                     case (DBT_DEVICETYPEHANGED):
-                        // The device is reopened from scratch on each such message, so MyUsbDevice
-                        // is replaced even if a handle was already open.
+                        // The device is reopened from scratch on each such message; CheckDevice
+                        // closes a handle that was already open first.
                         CheckDevice();
                         return true;
                     default:
@@ -197,7 +197,12 @@ namespace TestUSBConnnect
         public static void CheckDevice()
         {
             // Both static fields are reassigned before opening, so a failed open or an exception
-            // leaves MyUsbDevice null, and later reads and writes become no-ops.
+            // leaves MyUsbDevice null, and later reads and writes become no-ops. An open device is
+            // closed first so that it is not left held.
+            if (null != MyUsbDevice)
+            {
+                MyUsbDevice.CloseDevice();
+            }
             MyUsbDevice = new DeviceAccessUsb();
             // The device is matched only by the vendor and product IDs held in UpdataBatDevice.
             MyUsbDeviceFinder = new UsbSetting(UpdataBatDevice.Vid, UpdataBatDevice.Pid);
