@@ -26,8 +26,7 @@ namespace JXPrinterSDK
 
     public static byte[] AppendBytes(byte[] header, bool flag)
     {
-      byte flagByte = BoolToByte(flag);
-      return AppendBytes(header, flagByte);
+      return AppendBytes(header, BoolToByte(flag));
     }
 
     public static byte[] AppendBytes(byte[] header, byte value1, byte value2)

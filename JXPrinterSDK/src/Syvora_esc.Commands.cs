@@ -7,11 +7,11 @@ namespace JXPrinterSDK
   public partial class Syvora_esc
   {
     const int TimeOut = 3000;
-    IDeviceAccess _deviceAcess = null;
+    IDeviceAccess _deviceAccess = null;
 
     public void SetDeviceAccess(IDeviceAccess deviceAccess)
     {
-      _deviceAcess = deviceAccess;
+      _deviceAccess = deviceAccess;
     }
 
     /// <summary>
@@ -19,19 +19,19 @@ namespace JXPrinterSDK
     /// </summary>
     public bool esc_write_bytes(byte[] bytes)
     {
-      if (_deviceAcess == null || !_deviceAcess.IsDeviceOpened())
+      if (_deviceAccess == null || !_deviceAccess.IsDeviceOpened())
         return false;
-      return _deviceAcess.WriteData(bytes, bytes.Length, TimeOut);
+      return _deviceAccess.WriteData(bytes, bytes.Length, TimeOut);
     }
 
     public bool esc_read(byte[] bytes)
     {
-      if (_deviceAcess == null || !_deviceAcess.IsDeviceOpened())
+      if (_deviceAccess == null || !_deviceAccess.IsDeviceOpened())
         return false;
       byte[] bytesRead;
       // The read may return fewer bytes than requested; only count bytes are copied and the rest
       // of bytes is left unchanged.
-      int count = _deviceAcess.ReadData(out bytesRead, bytes.Length, TimeOut);
+      int count = _deviceAccess.ReadData(out bytesRead, bytes.Length, TimeOut);
       if (count <= 0) return false;
       Array.Copy(bytesRead, bytes, count);
       return true;
@@ -138,7 +138,7 @@ namespace JXPrinterSDK
       return esc_write_bytes(bytes);
     }
 
-    byte[] pictureTop = new byte[] { 0x1B, 0x33, (byte)0 };
+    byte[] pictureTop = new byte[] { 0x1B, 0x33, 0 };
     byte[] bitmap_header = new byte[] { 0x1B, 0x2A };
     public bool esc_bitmap_mode(int m, Bitmap bitmap, IColorChecker colorChecker)
     {
@@ -150,37 +150,36 @@ namespace JXPrinterSDK
       // Modes 32 and 33 print 24-dot bands, three bytes a column; modes 0 and 1 print 8-dot bands.
       int dots = m >= 32 ? 24 : 8;
       // Number of bands, rounding up; for example a height of 20 gives 3 bands of 8 dots.
-      int n = (height - 1) / dots + 1;
+      int bands = (height - 1) / dots + 1;
       int bandLen = width * dots / 8;
-      int arrayLen = bandLen * n;
-      byte[] picArray = new byte[arrayLen];
+      byte[] picArray = new byte[bandLen * bands];
 
-      for (int n4 = 0; n4 < height; ++n4)
+      for (int y = 0; y < height; ++y)
       {
-        for (int m2 = 0; m2 < width; ++m2)
+        for (int x = 0; x < width; ++x)
         {
-          var pixel = bitmap.GetPixel(m2, n4);
+          var pixel = bitmap.GetPixel(x, y);
           if (colorChecker.ColorAsBlack(pixel))
           {
             // Each byte holds 8 dots of a column of a band, top pixel in bit 7; for example in an
             // 8-dot mode pixel row 10 sets bit 0x20 of band 1.
-            picArray[n4 / dots * bandLen + m2 * dots / 8 + n4 % dots / 8] |= (byte)(128 >> n4 % 8);
+            picArray[y / dots * bandLen + x * dots / 8 + y % dots / 8] |= (byte)(128 >> y % 8);
           }
         }
       }
       // Sets line spacing to 0 first so the bands print without gaps between them.
       if (!esc_write_bytes(pictureTop))
         return false;
-      for (int n5 = 0; n5 < n; ++n5)
+      for (int band = 0; band < bands; ++band)
       {
         // Width is split into low and high bytes; for example 300 is sent as 44, 1.
         byte[] bytes = BytesAppender.AppendBytes(bitmap_header, (byte)m, (byte)(width % 256), (byte)(width / 256));
-        byte[] _m = new byte[bandLen];
-        Array.Copy(picArray, n5 * bandLen, _m, 0, bandLen);
-        _m = BytesAppender.AppendBytes(bytes, _m);
+        byte[] bandBytes = new byte[bandLen];
+        Array.Copy(picArray, band * bandLen, bandBytes, 0, bandLen);
+        bandBytes = BytesAppender.AppendBytes(bytes, bandBytes);
         // Each band ends with CR LF to move on to the next band.
-        _m = BytesAppender.AppendBytes(_m, 13, 10);
-        if (!esc_write_bytes(_m))
+        bandBytes = BytesAppender.AppendBytes(bandBytes, 13, 10);
+        if (!esc_write_bytes(bandBytes))
           return false;
       }
       return true;
@@ -284,7 +283,7 @@ namespace JXPrinterSDK
       return esc_write_bytes(bytes);
     }
 
-    byte[] reletive_print_position = new byte[] { 0x1B, 0x5C };
+    byte[] relative_print_position = new byte[] { 0x1B, 0x5C };
     public bool esc_relative_print_position(int nL, int nH)
     {
       byte valueL = (byte)nL;
@@ -294,7 +293,7 @@ namespace JXPrinterSDK
       if (nH < 0) valueH = 0;
       else if (nH > 255) valueH = 255;
 
-      byte[] bytes = BytesAppender.AppendBytes(reletive_print_position, valueL, valueH);
+      byte[] bytes = BytesAppender.AppendBytes(relative_print_position, valueL, valueH);
       return esc_write_bytes(bytes);
     }
 
@@ -335,7 +334,7 @@ namespace JXPrinterSDK
       else if (40 <= n && n <= 43)
         value = (byte)n;
       else if (n == 50)
-        value = (byte)50;
+        value = 50;
       else if (252 <= n && n <= 255)
         value = (byte)n;
       byte[] bytes = BytesAppender.AppendBytes(character_code_page_header, value);
