@@ -97,8 +97,8 @@ namespace Tests
             Assert.Null(USBMonitor.MyUsbDevice);
             UsbTests.AttachPrinter(Ids);
             Message other = Message.Create(IntPtr.Zero, USBMonitor.WM_DEVICECHANGE, (IntPtr)USBMonitor.DBT_DEVICEARRIVAL, IntPtr.Zero);
-            Message paint = Message.Create(IntPtr.Zero, 15, (IntPtr)USBMonitor.DBT_DEVICETYPEHANGED, IntPtr.Zero);
-            Message change = Message.Create(IntPtr.Zero, USBMonitor.WM_DEVICECHANGE, (IntPtr)USBMonitor.DBT_DEVICETYPEHANGED, IntPtr.Zero);
+            Message paint = Message.Create(IntPtr.Zero, 15, (IntPtr)USBMonitor.DBT_DEVNODES_CHANGED, IntPtr.Zero);
+            Message change = Message.Create(IntPtr.Zero, USBMonitor.WM_DEVICECHANGE, (IntPtr)USBMonitor.DBT_DEVNODES_CHANGED, IntPtr.Zero);
             Assert.False(USBMonitor.ScanUDisk(ref other));
             Assert.False(USBMonitor.ScanUDisk(ref paint));
             Assert.Null(USBMonitor.MyUsbDevice);

@@ -40,7 +40,7 @@ namespace TestUSBConnnect
         /// <summary>
         ///　指定了设备的请示更改指定的设备或驱动器的物理格式
         /// </summary>
-        public const int DBT_QUERYCHANGSPECIFIC = 32773;
+        public const int DBT_DEVICETYPESPECIFIC = 32773;
         /// <summary>
         /// //　自定义事件发生
         /// </summary>
@@ -48,11 +48,11 @@ namespace TestUSBConnnect
         /// <summary>
         /// //　设备类型改变
         /// </summary>
-        public const int DBT_DEVICETYPEHANGED = 7;
+        public const int DBT_DEVNODES_CHANGED = 7;
         /// <summary>
         /// //　设备树情况下，检查关注
         /// </summary>
-        public const int DBT_DEVNODES_CECONFIG = 23;
+        public const int DBT_QUERYCHANGECONFIG = 23;
         /// <summary>
         /// //　配置发生改变
         /// </summary>
@@ -84,13 +84,12 @@ namespace TestUSBConnnect
             // caller can still pass them on to its normal handling.
             if (m.Msg == WM_DEVICECHANGE)
             {
-                IntPtr tIntPtr = m.WParam;
-                int WParam = tIntPtr.ToInt32();
-                // Only a wParam equal to DBT_DEVICETYPEHANGED (7) triggers a reconnect; every
+                int WParam = m.WParam.ToInt32();
+                // Only a wParam equal to DBT_DEVNODES_CHANGED (7) triggers a reconnect; every
                 // other device-change code falls through and the method returns false.
                 switch (WParam)
                 {
-                    case (DBT_DEVICETYPEHANGED):
+                    case DBT_DEVNODES_CHANGED:
                         // The device is reopened from scratch on each such message; CheckDevice
                         // closes a handle that was already open first.
                         CheckDevice();
@@ -209,8 +208,7 @@ namespace TestUSBConnnect
             try
             {
                 MyUsbDevice.SetDevice(MyUsbDeviceFinder);
-                bool bOpenResult = MyUsbDevice.OpenDevice();
-                if (!bOpenResult)
+                if (!MyUsbDevice.OpenDevice())
                 {
                     MyUsbDevice = null;
                 }
