@@ -57,7 +57,7 @@ namespace Tests
             Assert.Equal("", pc.Website);
             Assert.Equal("品牌", pc.Brand);
             Assert.Equal("0", pc.PasswordEnable);
-            Assert.Equal("1", pc.BluetoothEanble);
+            Assert.Equal("1", pc.BluetoothEnable);
             Assert.Equal("3", pc.Blackness);
             Assert.Null(pc.PD);
             Assert.Null(pc.Quality);

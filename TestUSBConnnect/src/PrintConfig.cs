@@ -43,13 +43,13 @@ namespace TestUSBConnnect
         /// <summary>
         /// 型号 打印上截
         /// </summary>
-        string medol;
-        public string Medol { get => medol; set => medol = value; }
+        string model;
+        public string Model { get => model; set => model = value; }
         /// <summary>
         /// 蓝牙名称
         /// </summary>
-        string blueThoothName;
-        public string BlueThoothName { get => blueThoothName; set => blueThoothName = value; }
+        string bluetoothName;
+        public string BluetoothName { get => bluetoothName; set => bluetoothName = value; }
         /// <summary>
         /// 密码
         /// </summary>
@@ -68,8 +68,8 @@ namespace TestUSBConnnect
         /// <summary>
         /// 蓝牙使能
         /// </summary>
-        string bluetoothEanble;
-        public string BluetoothEanble { get => bluetoothEanble; set => bluetoothEanble = value; }
+        string bluetoothEnable;
+        public string BluetoothEnable { get => bluetoothEnable; set => bluetoothEnable = value; }
         /// <summary>
         /// 一对多
         /// </summary>
@@ -218,13 +218,13 @@ namespace TestUSBConnnect
                 }
                 #endregion
                 #region 型号
-                if (Medol != null)
+                if (Model != null)
                 {
                     byte[] sendBytes = new byte[] { 0x10, 0x02, 0x05, 0x52 };
                     byte[] recBytes = USBMonitor.WriteRead(sendBytes, 32);
                     if (recBytes != null)
                     {
-                        this.Medol = USBMonitor.OperationByte(recBytes, 5);
+                        this.Model = USBMonitor.OperationByte(recBytes, 5);
                         if (SetValue != null)
                         {
                             SetValue(++sumBar);
@@ -235,13 +235,13 @@ namespace TestUSBConnnect
                 }
                 #endregion
                 #region 蓝牙名称
-                if (BlueThoothName != null)
+                if (BluetoothName != null)
                 {
                     byte[] sendBytes = new byte[] { 0x10, 0x02, 0x0B, 0x52 };
                     byte[] recBytes = USBMonitor.WriteRead(sendBytes, 32);
                     if (recBytes != null)
                     {
-                        this.BlueThoothName = USBMonitor.OperationByte(recBytes, 5);
+                        this.BluetoothName = USBMonitor.OperationByte(recBytes, 5);
                         if (SetValue != null)
                         {
                             SetValue(++sumBar);
@@ -288,13 +288,13 @@ namespace TestUSBConnnect
                 }
                 #endregion
                 #region 蓝牙使能
-                if (BluetoothEanble != null)
+                if (BluetoothEnable != null)
                 {
                     byte[] sendBytes = new byte[] { 0x10, 0x02, 0x10, 0x52 };
                     byte[] recBytes = USBMonitor.WriteRead(sendBytes, 32);
                     if (recBytes != null)
                     {
-                        this.BluetoothEanble = recBytes[5].ToString();
+                        this.BluetoothEnable = recBytes[5].ToString();
                         if (SetValue != null)
                         {
                             SetValue(++sumBar);
@@ -403,7 +403,7 @@ namespace TestUSBConnnect
                     if (pt == projectType.X301)
                     {
                         //为了兼容X301必须11位的
-                        byte[] zero = new byte[] { 0x0D, 0x0A, 0x0D, 0x0A, 0x0D, 0x0A, 0x0D, 0x0A };
+                        byte[] padding = new byte[] { 0x0D, 0x0A, 0x0D, 0x0A, 0x0D, 0x0A, 0x0D, 0x0A };
                         // The length check uses the character count, not the byte count. Because
                         // only digits remain, each digit is one GB2312 byte and the two agree. For
                         // example, 9 digits get 12-9=3 bytes of padding, giving 12 bytes. The pad
@@ -413,8 +413,7 @@ namespace TestUSBConnnect
                         {
                             List<byte> temB = new List<byte>();
                             temB.AddRange(tem);
-                            byte[] dd = zero.Take(12 - NewPC.serialNum.Length).ToArray();
-                            temB.AddRange(dd);
+                            temB.AddRange(padding.Take(12 - NewPC.SerialNum.Length));
                             tem = temB.ToArray();
                         }
                     }
@@ -517,10 +516,10 @@ namespace TestUSBConnnect
                 }
                 #endregion
                 #region 型号
-                if (NewPC.Medol != null)
+                if (NewPC.Model != null)
                 {
                     byte[] type = new byte[] { 0x10, 0x02, 0x05, 0x57 };
-                    byte[] tem = Encoding.GetEncoding("GB2312").GetBytes(NewPC.Medol);
+                    byte[] tem = Encoding.GetEncoding("GB2312").GetBytes(NewPC.Model);
                     byte num = Convert.ToByte(tem.Length);
                     List<byte> ByteData = new List<byte>();
                     ByteData.AddRange(type);
@@ -540,10 +539,10 @@ namespace TestUSBConnnect
                 }
                 #endregion
                 #region 蓝牙名称
-                if (NewPC.BlueThoothName != null)
+                if (NewPC.BluetoothName != null)
                 {
                     byte[] type = new byte[] { 0x10, 0x02, 0x0B, 0x57 };
-                    byte[] tem = Encoding.GetEncoding("GB2312").GetBytes(NewPC.BlueThoothName);
+                    byte[] tem = Encoding.GetEncoding("GB2312").GetBytes(NewPC.BluetoothName);
                     byte num = Convert.ToByte(tem.Length);
                     List<byte> ByteData = new List<byte>();
                     ByteData.AddRange(type);
@@ -611,10 +610,10 @@ namespace TestUSBConnnect
                 }
                 #endregion
                 #region 蓝牙使能
-                if (NewPC.BluetoothEanble != null)
+                if (NewPC.BluetoothEnable != null)
                 {
                     byte[] type = new byte[] { 0x10, 0x02, 0x10, 0x57 };
-                    byte tem = Convert.ToByte(NewPC.BluetoothEanble);
+                    byte tem = Convert.ToByte(NewPC.BluetoothEnable);
                     byte num = 0x01;
                     List<byte> ByteData = new List<byte>();
                     ByteData.AddRange(type);
@@ -771,17 +770,17 @@ namespace TestUSBConnnect
         /// Argument order matches the field order used by the read and write methods. Passing null
         /// for an argument excludes that field.
         /// </summary>
-        public PrintConfig(string serialNum, string pd, string website, string brand, string medol, string blueThoothName, string password, string passwordEnable, string bluetoothEanble, string multiple, string weChat, string blackness, string quality)
+        public PrintConfig(string serialNum, string pd, string website, string brand, string model, string bluetoothName, string password, string passwordEnable, string bluetoothEnable, string multiple, string weChat, string blackness, string quality)
         {
             SerialNum = serialNum;
             PD = pd;
             Website = website;
             Brand = brand;
-            Medol = medol;
-            BlueThoothName = blueThoothName;
+            Model = model;
+            BluetoothName = bluetoothName;
             Password = password;
             PasswordEnable = passwordEnable;
-            BluetoothEanble = bluetoothEanble;
+            BluetoothEnable = bluetoothEnable;
             Multiple = multiple;
             WeChat = weChat;
             Blackness = blackness;

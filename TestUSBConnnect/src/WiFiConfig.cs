@@ -63,7 +63,7 @@ namespace TestUSBConnnect
                 MessageBox.Show("读取失败");
                 return;
             }
-            string[] values = { pc.SerialNum, pc.PD, pc.Website, pc.Brand, pc.Medol, pc.BlueThoothName, pc.Password, pc.PasswordEnable, pc.BluetoothEanble, pc.Multiple, pc.WeChat, pc.Blackness, pc.Quality };
+            string[] values = { pc.SerialNum, pc.PD, pc.Website, pc.Brand, pc.Model, pc.BluetoothName, pc.Password, pc.PasswordEnable, pc.BluetoothEnable, pc.Multiple, pc.WeChat, pc.Blackness, pc.Quality };
             for (int i = 0; i < values.Length; i++)
                 if (chkFields[i].Checked)
                     txtFields[i].Text = values[i];
