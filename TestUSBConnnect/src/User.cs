@@ -7,7 +7,7 @@ namespace TestUSBConnnect
     {
         string _name;
         string _session;
-        string _rolecod;
+        string _roleCode;
 
         public string Name
         {
@@ -21,20 +21,17 @@ namespace TestUSBConnnect
             set { _session = value; }
         }
 
-        public string Rolecod
+        public string RoleCode
         {
-            get { return _rolecod; }
-            set { _rolecod = value; }
+            get { return _roleCode; }
+            set { _roleCode = value; }
         }
 
-        /// <summary>
-        /// The parameter is named rolecode, but it is stored through the Rolecod property.
-        /// </summary>
-        public User(string name, string session, string rolecode)
+        public User(string name, string session, string roleCode)
         {
             this.Name = name;
             this.Session = session;
-            this.Rolecod = rolecode;
+            this.RoleCode = roleCode;
         }
 
     }
