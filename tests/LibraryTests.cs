@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests
 {
   /// <summary>
-  /// Jobs L1 to L8: the bytes that Syvora_esc's commands put on a file or a serial line.
+  /// The bytes that Syvora_esc's commands put on a file or a serial line.
   /// </summary>
   public class LibraryTests : IClassFixture<LibraryTests.PtyPair>
   {
@@ -88,7 +88,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L1_FormattedTextCommands()
+    public void FormattedTextCommands()
     {
       byte[] printed = Printed(esc =>
       {
@@ -106,7 +106,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L2_PageLayoutCommands()
+    public void PageLayoutCommands()
     {
       byte[] printed = Printed(esc =>
       {
@@ -124,7 +124,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L3_ImageCommands()
+    public void ImageCommands()
     {
       byte[] printed = Printed(esc =>
       {
@@ -145,7 +145,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L4_BarcodeCommands()
+    public void BarcodeCommands()
     {
       byte[] printed = Printed(esc =>
       {
@@ -157,7 +157,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L5_ChineseCommands()
+    public void ChineseCommands()
     {
       byte[] printed = Printed(esc =>
       {
@@ -170,7 +170,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L6_ReadsThePrintersReplyAndDiscardsWhatIsBuffered()
+    public void ReadsThePrintersReplyAndDiscardsWhatIsBuffered()
     {
       DeviceAccessSP host = OpenSerial(_pty.A), printer = OpenSerial(_pty.B);
       Syvora_esc esc = new Syvora_esc();
@@ -190,7 +190,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L7_FileAccessStartsEachCaptureAnew()
+    public void FileAccessStartsEachCaptureAnew()
     {
       string path = Path.GetTempFileName();
       File.WriteAllBytes(path, Bytes(0x58, 0x59, 0x5A, 0x57));
@@ -207,7 +207,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L8_SerialAccessSendsCommandsOverTheLine()
+    public void SerialAccessSendsCommandsOverTheLine()
     {
       DeviceAccessSP host = OpenSerial(_pty.A), printer = OpenSerial(_pty.B);
       Syvora_esc esc = new Syvora_esc();

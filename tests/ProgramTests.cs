@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Jobs P1 to P4: PrintConfig and USBMonitor on the libusb stand-in with UpdataBatDevice's ids.
+    /// PrintConfig and USBMonitor on the libusb stand-in with UpdataBatDevice's ids.
     /// </summary>
     public class ProgramTests
     {
@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P1_ReadsTheSerialNumberAndProductionDate()
+        public void ReadsTheSerialNumberAndProductionDate()
         {
             ConnectNewPrinter();
             Written(new PrintConfig("SN 2026-001", "2026-12-13", "x", "y", null, null, null, null, null, null, null, null, null), true, projectType.Other);
@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P2_P3_WrittenAndSavedSettingsReadBackAfterReconnect()
+        public void WrittenAndSavedSettingsReadBackAfterReconnect()
         {
             ConnectNewPrinter();
             PrintConfig NewPC = Written(new PrintConfig("AB-123 45", null, null, "品牌", null, null, null, null, "1", null, null, "3", null), true, projectType.X301);
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P3_UnsavedSettingsAreGoneAfterTheRestart()
+        public void UnsavedSettingsAreGoneAfterTheRestart()
         {
             ConnectNewPrinter();
             Written(new PrintConfig(null, null, "www.example.cn", "品牌", null, null, null, null, null, null, "1", "9", null), false, projectType.Other);
@@ -76,7 +76,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P3_ARefusedFieldStopsTheWriteAndKeepsTheStoredValue()
+        public void ARefusedFieldStopsTheWriteAndKeepsTheStoredValue()
         {
             ConnectNewPrinter();
             PrintConfig NewPC = new PrintConfig(null, null, "www.a-very-long-example-site.cn", null, null, null, null, null, null, null, null, null, null);
@@ -90,7 +90,7 @@ namespace Tests
         }
 
         [Fact]
-        public void P4_DeviceChangeWithWParam7Reconnects()
+        public void DeviceChangeWithWParam7Reconnects()
         {
             UsbTests.AttachPrinter("");
             USBMonitor.CheckDevice();

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
   /// <summary>
-  /// Job L9 on the libusb stand-in in stubs/, attached as STUB_USB_ID says.
+  /// USB access on the libusb stand-in in stubs/, attached as STUB_USB_ID says.
   /// </summary>
   public class UsbTests
   {
@@ -31,7 +31,7 @@ namespace Tests
     }
 
     [Fact]
-    public void L9_UsbAccessPrintsAndReadsTheAnswer()
+    public void UsbAccessPrintsAndReadsTheAnswer()
     {
       string dir = AttachPrinter("0483:5720");
       DeviceAccessUsb usb = Usb(0x0483, 0x5720);
