@@ -214,6 +214,8 @@ namespace Tests
       esc.SetDeviceAccess(host);
       Assert.True(esc.esc_reset());
       Assert.True(esc.esc_print_text("OK"));
+      // The two commands can reach the far end apart, and one read takes only what is there.
+      Thread.Sleep(200);
       byte[] data;
       Assert.Equal(4, printer.ReadData(out data, 4, 1000));
       Assert.Equal(Bytes(0x1B, 0x40, 0x4F, 0x4B), data);
